@@ -38,11 +38,11 @@ public class ChengJiuInfo : CellDataInfo
     }
 
     /// <summary>
-    /// Loading reads nothing here, so IsFinish keeps its default of false until CheckUpdate sets it
-    /// again.
+    /// Reads back isfinish as Save wrote it, so a finished achievement stays finished after loading.
     /// </summary>
     public void Open(XmlElement zhaopinElm)
     {
+        IsFinish = int.Parse(zhaopinElm.GetAttribute("isfinish")) == 1;
     }
     /// <summary>
     /// MaxValue is set only as a side effect of this call, so it stays 0 until GetCurValue or

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Game
+namespace GameUI
 {
     /// <summary>
     /// Top bar and bottom function bar of the running game. Init must run before any Update or Show

@@ -2,7 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Game
+namespace GameUI
 {
     /// <summary>
     /// Shared text-entry dialog. Callers call Show(string) first and then set clickEvent, because

@@ -2,7 +2,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Game
+namespace GameUI
 {
     public class LogTextUI : MonoBehaviour , IUIManager
     {

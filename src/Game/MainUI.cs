@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Game
+namespace GameUI
 {
     public class MainUI : MonoBehaviour , IUIManager
     {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Game
+namespace GameUI
 {
     /// <summary>
     /// Monthly settlement list: one row per open department, then totals, then one row per open
