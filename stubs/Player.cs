@@ -254,13 +254,19 @@ namespace UnityEngine
             }
             Button btn = (Button)(go.Peek(typeof(Button)) ?? go.transform.parent?.gameObject.Peek(typeof(Button)));
             string mark = btn != null && !btn.interactable ? "  [disabled]" : string.Empty;
+            bool shown = false;
             foreach (Component c in go.components)
             {
-                string content = c is Text t ? t.text : c is InputField f ? "[" + f.text + "]" : c is Toggle g ? (g.isOn ? "(on)" : "(off)") : null;
+                string content = c is Text t ? t.text + (t.color.g == 0 ? "  {red}" : string.Empty) : c is InputField f ? "[" + f.text + "]" : c is Toggle g ? (g.isOn ? "(on)" : "(off)") : c is Button ? "<button>" : null;
                 if (content != null)
                 {
                     writer.WriteLine(path + ": " + content.Replace("\n", " | ") + mark);
+                    shown = true;
                 }
+            }
+            if (!shown && go.transform.childCount == 0)
+            {
+                writer.WriteLine(path);
             }
             for (int i = 0; i < go.transform.childCount; i++)
             {
