@@ -207,11 +207,12 @@ namespace UnityEngine
                 {
                     int number;
                     bool isInt = int.TryParse(words[2], out number);
-                    if (ps[0].ParameterType == typeof(int) && !isInt)
+                    System.Type type = ps[0].ParameterType;
+                    if ((type == typeof(int) || type.IsEnum) && !isInt)
                     {
                         continue;
                     }
-                    args[0] = ps[0].ParameterType == typeof(int) ? number : words[2];
+                    args[0] = type.IsEnum ? System.Enum.ToObject(type, number) : type == typeof(int) ? number : words[2];
                 }
                 try
                 {
@@ -257,7 +258,7 @@ namespace UnityEngine
             bool shown = false;
             foreach (Component c in go.components)
             {
-                string content = c is Text t ? t.text + (t.color.g == 0 ? "  {red}" : string.Empty) : c is InputField f ? "[" + f.text + "]" : c is Toggle g ? (g.isOn ? "(on)" : "(off)") : c is Button ? "<button>" : null;
+                string content = c is Text t ? t.text + (t.color.g == 0 ? "  {red}" : string.Empty) : c is InputField f ? "[" + f.text + "]" : c is Toggle g ? (g.isOn ? "(on)" : "(off)") : c is Button && go.transform.FindChild("Text") == null ? "<button>" : null;
                 if (content != null)
                 {
                     writer.WriteLine(path + ": " + content.Replace("\n", " | ") + mark);

@@ -135,9 +135,16 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
 
+        private static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+
         internal static void SendMessage(Component c, string method)
         {
-            MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            MethodInfo m;
+            if (!messages.TryGetValue((c.GetType(), method), out m))
+            {
+                m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                messages[(c.GetType(), method)] = m;
+            }
             if (m != null)
             {
                 try
@@ -304,7 +311,7 @@ namespace UnityEngine
     {
         public static void Log(object message)
         {
-            Console.WriteLine(message);
+            Console.Error.WriteLine(message);
         }
     }
 
