@@ -7,7 +7,7 @@ namespace GameUI
     /// Shared box with a title, a text, the funds line and up to three buttons. A handler
     /// returning 0 closes it; nonzero keeps it open.
     /// </summary>
-    public class PopBox : MonoBehaviour , IUIManager
+    public class PopBox : PanelUI
     {
         private Text titleText = null;
         private Text desText = null;
@@ -16,7 +16,7 @@ namespace GameUI
         private Text[] btnTexts = new Text[3];
         private PopBoxInfo info = null;
 
-        public void Init()
+        public override void Init()
         {
             Transform plane = transform.Find("plane");
             titleText = plane.Find("title").GetComponent<Text>();
@@ -44,17 +44,6 @@ namespace GameUI
                 btns[i].gameObject.SetActive(info.btnTitle[i] != string.Empty);
             }
             Show();
-        }
-
-        public void Show()
-        {
-            transform.gameObject.SetActive(true);
-            transform.SetAsLastSibling();
-        }
-
-        public void Hide()
-        {
-            transform.gameObject.SetActive(false);
         }
 
         public void BtnClickEvent(int type)
@@ -93,11 +82,6 @@ namespace GameUI
                 Game.Instance.BackMainUI();
             }
             return 0;
-        }
-
-        public void BackClick()
-        {
-            Hide();
         }
     }
 }

@@ -8,16 +8,16 @@ namespace GameUI
     /// A panel around a "Scroll View" list: Init finds the list and hides, each row is drawn by
     /// OnUpdateCellInfo.
     /// </summary>
-    public abstract class ScroViewPanel : MonoBehaviour , IUIManager
+    public abstract class ScroViewPanel : PanelUI
     {
         protected ScroViewList scroViewList = null;
 
-        public virtual void Init()
+        public override void Init()
         {
             scroViewList = transform.Find("Scroll View").GetComponent<ScroViewList>();
             scroViewList.InitInfo();
             scroViewList.onUpdateDelegate = OnUpdateCellInfo;
-            Hide();
+            base.Init();
         }
 
         protected abstract void OnUpdateCellInfo(ScroViewCell cell, CellDataInfo dataInfo);
@@ -59,22 +59,6 @@ namespace GameUI
                 str += (i == 0 ? string.Empty : "\n") + string.Format(LgManager.GetLgById(46), LgManager.GetLgById((int)pairs[i]), pairs[i + 1]);
             }
             return str;
-        }
-
-        public virtual void Show()
-        {
-            transform.gameObject.SetActive(true);
-            transform.SetAsLastSibling();
-        }
-
-        public void Hide()
-        {
-            transform.gameObject.SetActive(false);
-        }
-
-        public void BackClick()
-        {
-            Hide();
         }
     }
 }

@@ -6,12 +6,12 @@ namespace GameUI
     /// <summary>
     /// A help box: a title and a text.
     /// </summary>
-    public class TipsUI : MonoBehaviour , IUIManager
+    public class TipsUI : PanelUI
     {
         private Text titleText = null;
         private Text desText = null;
 
-        public void Init()
+        public override void Init()
         {
             titleText = transform.Find("title").GetComponent<Text>();
             desText = transform.Find("des").GetComponent<Text>();
@@ -23,22 +23,6 @@ namespace GameUI
             titleText.text = title;
             desText.text = des;
             Show();
-        }
-
-        public void Show()
-        {
-            transform.gameObject.SetActive(true);
-            transform.SetAsLastSibling();
-        }
-
-        public void Hide()
-        {
-            transform.gameObject.SetActive(false);
-        }
-
-        public void BackClick()
-        {
-            Hide();
         }
     }
 }
