@@ -303,7 +303,7 @@ namespace UnityEngine
         /// <summary>The top is left out.</summary>
         public static int Range(int min, int max)
         {
-            return max <= min ? min : rng.Next(min, max);
+            return rng.Next(min, max);
         }
     }
 

@@ -27,7 +27,7 @@ namespace GameUI
         protected override void OnUpdateCellInfo(ScroViewCell cell, CellDataInfo dataInfo)
         {
             PeopleInfo p = (PeopleInfo)dataInfo;
-            SetText(cell, "text1", Lines(61, p.GetName(), 62, LgManager.GetDepartmentName(p.DepType), 78, (int)Mathf.Round(p.Ability), 79, p.GetWages()));
+            SetText(cell, "text1", PeopleLines(p));
             SetText(cell, "text2", Lines(80, LgManager.GetXueLitName(p.XueLi), 81, p.Age, 82, LgManager.GetSex(p.Sex), 83, p.FireWagesString()));
             SetText(cell, "text3", Lines(84, p.GetEntryYearStr()));
         }

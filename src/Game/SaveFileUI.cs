@@ -28,7 +28,7 @@ namespace GameUI
         /// <summary>
         /// The slot's summary, read from the hotel element that Save writes first.
         /// </summary>
-        public static FileInfo ReadFileInfo(int index)
+        private static FileInfo ReadFileInfo(int index)
         {
             FileInfo info = new FileInfo();
             info.Index = index;

@@ -49,6 +49,14 @@ namespace GameUI
         }
 
         /// <summary>
+        /// A person's name, department, ability and wage, as the fire list shows them.
+        /// </summary>
+        protected static string PeopleLines(PeopleInfo p)
+        {
+            return Lines(61, p.GetName(), 62, LgManager.GetDepartmentName(p.DepType), 78, (int)Mathf.Round(p.Ability), 79, p.GetWages());
+        }
+
+        /// <summary>
         /// Text 46's "label: value" lines, one a pair of label id and value.
         /// </summary>
         protected static string Lines(params object[] pairs)
