@@ -325,6 +325,7 @@ public class GameDataManager
             Game.Instance.PopBox.ShowPoChan();
         }
         ZhaoPinManager.NewPool();
+        Game.Instance.FuncUI.UpdateZhaoPinNum();
         moneyChat.count = 0;
         guestChat.count = 0;
     }

@@ -91,6 +91,7 @@ public class TimeTests
         Assert.Equal(room.GetDayPay(), room.MonthPay);
         Assert.Equal(31, p.Age);
         Assert.Contains(p.Name + "过生日了，今年31岁", string.Join("\n", Play.Data.GetReportList()));
+        Assert.Equal(Play.Data.ZhaoPinManager.GetZhaoPinInfoString(), play.Text("FuncUI/zhaoPinNumText"));
     }
 
     [Fact]
