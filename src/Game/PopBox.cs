@@ -28,7 +28,7 @@ namespace GameUI
                 btns[i] = btnlist.Find(i.ToString()).GetComponent<Button>();
                 btnTexts[i] = btns[i].transform.Find("Text").GetComponent<Text>();
             }
-            Hide();
+            base.Init();
         }
 
         public void Show(PopBoxInfo info)

@@ -15,7 +15,7 @@ namespace GameUI
         {
             titleText = transform.Find("title").GetComponent<Text>();
             desText = transform.Find("des").GetComponent<Text>();
-            Hide();
+            base.Init();
         }
 
         public void Show(string title, string des)
