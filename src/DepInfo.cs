@@ -248,12 +248,10 @@ public class DepInfo : CellDataInfo
                         int num = roomInfo.GetTodayRoomUseNum(timeInfo.day);
                         roomUseNum += num;
                         int roomPrice = roomInfo.Price;
-                        // This random rate is worked out but the income line below uses the fixed
-                        // rateAdd.
                         float rate = GlobaleData.NormalRand(rateAdd, 0.1f);
                         rate = Mathf.Max(rate, 0);
 
-                        incomeDay += num * roomPrice * rateAdd;
+                        incomeDay += num * roomPrice * rate;
                     }
                 }
             }
@@ -264,9 +262,7 @@ public class DepInfo : CellDataInfo
 
                 float defInc = GlobaleData.LinearFunc(1, 2, 0.3f, 0.4f, Level);
                 defInc = Mathf.Min(factor, defInc);
-                // Integer division: 7 ability over 10 room uses gives 0, which the clamp below
-                // raises to 0.02.
-                float rateFactor = abilityFact / roomUseNum;
+                float rateFactor = (float)abilityFact / roomUseNum;
                 float minRateValue = 0.02f;
                 float maxRateValue = 1.5f;
                 float normalRateValue = GlobaleData.LinearFunc(1, 10, minRateValue, 1.0f, rateFactor);
@@ -335,9 +331,7 @@ public class DepInfo : CellDataInfo
 
         float timeFactor = GetTired();
         float timeRateAdd = GlobaleData.LinearFunc(0.5f, 1, 0.5f, 0.9f, timeFactor);
-        // This overwrites the LinearFunc result, so the rate comes straight from GetTired, clamped
-        // to 0.1 to 1.4.
-        timeRateAdd = Mathf.Min(timeFactor, 1.4f);
+        timeRateAdd = Mathf.Min(timeRateAdd, 1.4f);
         timeRateAdd = Mathf.Max(0.1f, timeRateAdd);
 
         int curLeaveCount = 0;

@@ -68,6 +68,24 @@ public class TimeTests
     }
 
     [Fact]
+    public void DiningIncomeGrowsWithAFractionalStaffingRatio()
+    {
+        // The same seed gives both runs the same guests; about 36 rooms are used, so ability 20 is
+        // below a ratio of 1 (the floor rate) and 60 is between 1 and 2.
+        long[] income = new long[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Play play = new Play().Begin();
+            DepInfo dep = Play.Data.GetDepInfo(DepType.DepType_canyin);
+            dep.IsOpen = true;
+            Play.Hire(DepType.DepType_canyin, ability: 20 + 40 * i);
+            play.Days(1);
+            income[i] = dep.MonthIncome;
+        }
+        Assert.True(0 < income[0] && income[0] < income[1]);
+    }
+
+    [Fact]
     public void MonthEndPaysShowsTheMonthAndPauses()
     {
         Play play = new Play().Begin();
