@@ -113,24 +113,24 @@ public class DepartmentUI : MonoBehaviour, IUIManager
         helpBtn.onClick.RemoveListener(HelpClick);
         helpBtn.onClick.AddListener(HelpClick);
 
-        Transform ff = cell.transform.Find("Panel").transform;
-        Button btn = ff.transform.Find("btn1").GetComponent<Button>();
+        Transform panel = cell.transform.Find("Panel");
+        Button btn = panel.Find("btn1").GetComponent<Button>();
         btn.onClick.RemoveListener(UpgradeClick);
         btn.onClick.AddListener(UpgradeClick);
 
         int upgradeTime = depInfo.UpgradeTime;
         GlobaleData.UpdateBtnState(btn, upgradeTime, 49, 50, false);
 
-        Button btn2 = ff.transform.Find("btn2").GetComponent<Button>();
+        Button btn2 = panel.Find("btn2").GetComponent<Button>();
         btn2.onClick.RemoveListener(ZhaoPingClick);
         btn2.onClick.AddListener(ZhaoPingClick);
         GlobaleData.UpdateBtnState(btn2, 0, 32, 0, false);
 
-        Button btn3 = ff.transform.Find("btn3").GetComponent<Button>();
+        Button btn3 = panel.Find("btn3").GetComponent<Button>();
         btn3.onClick.RemoveListener(ShowFireListClick);
         btn3.onClick.AddListener(ShowFireListClick);
 
-        Button btn4 = ff.transform.Find("btn4").GetComponent<Button>();
+        Button btn4 = panel.Find("btn4").GetComponent<Button>();
         btn4.onClick.RemoveListener(YuanGongClick);
         btn4.onClick.AddListener(YuanGongClick);
 
@@ -146,7 +146,7 @@ public class DepartmentUI : MonoBehaviour, IUIManager
             GlobaleData.UpdateBtnState(btn3, 0, 51, 51, false);
         }
 
-        Transform noopen = cell.transform.Find("noopen").transform;
+        Transform noopen = cell.transform.Find("noopen");
         noopen.gameObject.SetActive(!depInfo.IsOpen);
         Button unlockBtn = noopen.Find("btn").GetComponent<Button>();
         unlockBtn.onClick.RemoveListener(UnLockClick);
@@ -223,15 +223,15 @@ public class DepartmentUI : MonoBehaviour, IUIManager
         curpeopleInfo = p;
 
         string str1 = p.FireWagesString();
-        PopBoxInfo pp = new PopBoxInfo(string.Empty);
-        pp.title = LgManager.GetLgById(51);
-        pp.des = string.Format(LgManager.GetLgById(58), p.GetName(), str1);
-        pp.btnTitle[0] = LgManager.GetLgById(59);
-        pp.btnTitle[1] = LgManager.GetLgById(60);
-        pp.btnTitle[2] = LgManager.GetLgById(35);
-        pp.isShowMoney = true;
-        pp.onClickEvent = FireBoxClick;
-        Game.Instance.PopBox.Show(pp);
+        PopBoxInfo info = new PopBoxInfo(string.Empty);
+        info.title = LgManager.GetLgById(51);
+        info.des = string.Format(LgManager.GetLgById(58), p.GetName(), str1);
+        info.btnTitle[0] = LgManager.GetLgById(59);
+        info.btnTitle[1] = LgManager.GetLgById(60);
+        info.btnTitle[2] = LgManager.GetLgById(35);
+        info.isShowMoney = true;
+        info.onClickEvent = FireBoxClick;
+        Game.Instance.PopBox.Show(info);
     }
     /// <summary>
     /// Button 0 fires with severance pay and button 1 fires without pay at a reputation cost. This
@@ -241,10 +241,10 @@ public class DepartmentUI : MonoBehaviour, IUIManager
     {
         if (type == 0)
         {
-            int tempFlag = 0;
-            // The flag is passed only because FireWages takes a ref argument; this method uses
-            // only the returned cost.
-            int cost = curpeopleInfo.FireWages(ref tempFlag);
+            int years = 0;
+            // FireWages also hands back the full years of service; only the returned cost is used
+            // here.
+            int cost = curpeopleInfo.FireWages(ref years);
             if (Game.GameDataManager.DeductMoney(cost))
             {
 
@@ -322,19 +322,19 @@ public class DepartmentUI : MonoBehaviour, IUIManager
         }
         if (curType == 0)
         {
-            int tempvalue = 0;
+            int cost = 0;
             int time = 0;
-            depInfo.UpgradeCost(ref tempvalue, ref time);
+            depInfo.UpgradeCost(ref cost, ref time);
 
-            PopBoxInfo pp = new PopBoxInfo(string.Empty);
-            pp.title = LgManager.GetLgById(49);
-            pp.des = string.Format(LgManager.GetLgById(52), depInfo.GetName(), time, LgManager.GetMoneyStr(tempvalue));
-            pp.btnTitle[0] = LgManager.GetLgById(250);
-            pp.btnTitle[1] = LgManager.GetLgById(249);
-            pp.btnTitle[2] = LgManager.GetLgById(35);
-            pp.isShowMoney = true;
-            pp.onClickEvent = UpgradeBoxCallBack;
-            Game.Instance.PopBox.Show(pp);
+            PopBoxInfo info = new PopBoxInfo(string.Empty);
+            info.title = LgManager.GetLgById(49);
+            info.des = string.Format(LgManager.GetLgById(52), depInfo.GetName(), time, LgManager.GetMoneyStr(cost));
+            info.btnTitle[0] = LgManager.GetLgById(250);
+            info.btnTitle[1] = LgManager.GetLgById(249);
+            info.btnTitle[2] = LgManager.GetLgById(35);
+            info.isShowMoney = true;
+            info.onClickEvent = UpgradeBoxCallBack;
+            Game.Instance.PopBox.Show(info);
         }
         else if (curType == 1)
         {
@@ -432,11 +432,11 @@ public class DepartmentUI : MonoBehaviour, IUIManager
     {
 
         DepInfo depInfo = curdepInfo;
-        int tempvalue = 0;
+        int cost = 0;
         int time = 0;
-        depInfo.UpgradeCost(ref tempvalue, ref time);
+        depInfo.UpgradeCost(ref cost, ref time);
 
-        Game.GameDataManager.DeductMoney2(tempvalue);
+        Game.GameDataManager.DeductMoney2(cost);
         depInfo.BeginUpgrade(isPlayAds);
         UpdateList();
 
@@ -453,14 +453,14 @@ public class DepartmentUI : MonoBehaviour, IUIManager
         {
             if (nType == 0 || nType == 1)
             {
-                int tempvalue = 0;
+                int cost = 0;
                 int time = 0;
-                depInfo.UpgradeCost(ref tempvalue, ref time);
+                depInfo.UpgradeCost(ref cost, ref time);
                 // This only compares the balance with the cost; the money is taken later in
                 // UpgradeEvent.
-                long cost = Game.GameDataManager.HotelMoney;
+                long money = Game.GameDataManager.HotelMoney;
 
-                if (cost < tempvalue)
+                if (money < cost)
                 {
                     Game.Instance.LogTextUI.Show(LgManager.GetLgById(69), LogType.LogType_error);
                     return 1;
