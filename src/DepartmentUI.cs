@@ -201,15 +201,13 @@ public class DepartmentUI : MonoBehaviour, IUIManager
         string str5 = string.Format(lg46, LgManager.GetLgById(80), LgManager.GetXueLitName(peple.XueLi));
         string str6 = string.Format(lg46, LgManager.GetLgById(81), peple.Age);
         string str7 = string.Format(lg46, LgManager.GetLgById(82), LgManager.GetSex(peple.Sex));
-        string str7_2 = peple.FireWagesString();
-        string str8 = string.Format(lg46, LgManager.GetLgById(83), str7_2);
+        string str8 = string.Format(lg46, LgManager.GetLgById(83), peple.FireWagesString());
         string str9 = string.Format(lg46, LgManager.GetLgById(84), peple.GetEntryYearStr());
         string str10 = string.Format("{0}\n{1}\n{2}\n{3}", str1, str2, str3, str4);
         text1.text = str10;
         string str11 = string.Format("{0}\n{1}\n{2}\n{3}", str5, str6, str7, str8);
         text2.text = str11;
-        string str12 = string.Format("{0}", str9);
-        text3.text = str12;
+        text3.text = str9;
 
     }
     private void FireListFireEvent()
@@ -376,7 +374,6 @@ public class DepartmentUI : MonoBehaviour, IUIManager
             info.isShowMoney = true;
             info.isReport = false;
             info.onClickEvent = UnLockPopBoxCLick;
-            Game.Instance.PopBox.Show(info);
             Game.Instance.PopBox.Show(info);
         }
     }
