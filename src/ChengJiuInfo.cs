@@ -40,9 +40,9 @@ public class ChengJiuInfo : CellDataInfo
     /// <summary>
     /// Reads back isfinish as Save wrote it, so a finished achievement stays finished after loading.
     /// </summary>
-    public void Open(XmlElement zhaopinElm)
+    public void Open(XmlElement chengjiuElm)
     {
-        IsFinish = int.Parse(zhaopinElm.GetAttribute("isfinish")) == 1;
+        IsFinish = int.Parse(chengjiuElm.GetAttribute("isfinish")) == 1;
     }
     /// <summary>
     /// MaxValue is set only as a side effect of this call, so it stays 0 until GetCurValue or
