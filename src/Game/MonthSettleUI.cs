@@ -92,10 +92,10 @@ namespace GameUI
             }
 
             // Separator row; the text sits in the middle column only.
-            string tursStr = "++++++++++\n++++++++++";
+            string separatorStr = "++++++++++\n++++++++++";
             StringInfo stringInfo0 = new StringInfo();
             stringInfo0.str1 = string.Empty;
-            stringInfo0.str2 = tursStr;
+            stringInfo0.str2 = separatorStr;
             stringInfo0.str3 = string.Empty;
             list.Add(stringInfo0);
             
@@ -113,7 +113,7 @@ namespace GameUI
             // 换行
             StringInfo stringInfo2 = new StringInfo();
             stringInfo2.str1 = string.Empty;
-            stringInfo2.str2 = tursStr;
+            stringInfo2.str2 = separatorStr;
             stringInfo2.str3 = string.Empty;
             list.Add(stringInfo2);
 
@@ -153,7 +153,7 @@ namespace GameUI
             // 换行
             StringInfo stringInfo5 = new StringInfo();
             stringInfo5.str1 = string.Empty;
-            stringInfo5.str2 = tursStr;
+            stringInfo5.str2 = separatorStr;
             stringInfo5.str3 = string.Empty;
             list.Add(stringInfo5);
 
@@ -169,7 +169,7 @@ namespace GameUI
             // 换行
             StringInfo stringInfo4 = new StringInfo();
             stringInfo4.str1 = string.Empty;
-            stringInfo4.str2 = tursStr;
+            stringInfo4.str2 = separatorStr;
             stringInfo4.str3 = string.Empty;
             list.Add(stringInfo4);
             //税收
