@@ -54,7 +54,7 @@ public class DepInfo : CellDataInfo
     public void UpgradeCost(ref int cost, ref int time)
     {
         int peopleCount = PeopleCount();
-        float countFun = GlobaleData.Fun_Line(1, 100, 0.8f, PeopleCount());
+        float countFun = GlobaleData.Fun_Line(1, 100, 0.8f, peopleCount);
         float mCost = (BaseWages() * 3 + Level * GetUpgradeWages() * 0.7f) * peopleCount * countFun;
         cost = (int)mCost;
         time = GetUpgradeTime();
@@ -163,8 +163,7 @@ public class DepInfo : CellDataInfo
         foreach (var people in peopleList) {
             ret += people.Ability;
         }
-        int ability = (int)ret;
-        return ability;
+        return (int)ret;
     }
 
     /// <summary>
@@ -179,7 +178,7 @@ public class DepInfo : CellDataInfo
         }
 
         float abilityNeed = GetNeedAbility();
-        float value = abilityNeed / (float)abilityFact;
+        float value = abilityNeed / abilityFact;
         value = Mathf.Max(value, 0.01f);
         return value;
     }
@@ -329,10 +328,10 @@ public class DepInfo : CellDataInfo
             monthFactor = 0.1f;
         }
 
-        float timeFactor = GetTired();
-        float timeRateAdd = GlobaleData.LinearFunc(0.5f, 1, 0.5f, 0.9f, timeFactor);
-        timeRateAdd = Mathf.Min(timeRateAdd, 1.4f);
-        timeRateAdd = Mathf.Max(0.1f, timeRateAdd);
+        float tiredFactor = GetTired();
+        float tiredRateAdd = GlobaleData.LinearFunc(0.5f, 1, 0.5f, 0.9f, tiredFactor);
+        tiredRateAdd = Mathf.Min(tiredRateAdd, 1.4f);
+        tiredRateAdd = Mathf.Max(0.1f, tiredRateAdd);
 
         int curLeaveCount = 0;
         // Caps departures per call: 10 staff allow at most 1 + 3 = 4.
@@ -340,9 +339,9 @@ public class DepInfo : CellDataInfo
 
         for (int i = peopleList.Count - 1; 0 <= i; i--) {
             PeopleInfo peopleInfo = peopleList[i];
-            float rate = monthFactor * timeRateAdd;
-            // Staff aged 60 or over get a zero rate here.
-            if (60 <= peopleInfo.Age) {
+            float rate = monthFactor * tiredRateAdd;
+            // Staff of retirement age or over get a zero rate here.
+            if (GlobaleData.GetTuiXiuAge() <= peopleInfo.Age) {
                 rate = 0;
             }
             bool leav = peopleInfo.LeaveJobEvent(rate);
@@ -421,20 +420,19 @@ public class DepInfo : CellDataInfo
     /// </summary>
     public string Save()
     {
-        string headInfo = string.Format("\n<peoplelist>");
+        string headInfo = "\n<peoplelist>";
 
         string body = string.Empty;
         StringBuilder builder = new StringBuilder();
         int count = peopleList.Count;
         for (int i = 0; i < count; ++i) {
             string item = peopleList[i].Save();
-            builder.Append(body);
             builder.Append("\n");
             builder.Append(item);
         }
         body = builder.ToString();
 
-        string tail = string.Format("</peoplelist>");
+        string tail = "</peoplelist>";
 
         string final = string.Format("{0}\n{1}\n{2}", headInfo, body, tail);
         string ret = string.Format("<dep type=\"{0}\" isopen=\"{1}\" pay=\"{2}\" income=\"{3}\" level=\"{4}\" upgradetime=\"{5}\">{6}\n</dep>",
@@ -453,7 +451,7 @@ public class DepInfo : CellDataInfo
         Level = int.Parse(depElm.GetAttribute("level"));
         UpgradeTime = int.Parse(depElm.GetAttribute("upgradetime"));
         peopleList.Clear();
-        XmlNodeList peopleListElm = (depElm as XmlNode).SelectSingleNode("peoplelist").ChildNodes;
+        XmlNodeList peopleListElm = depElm.SelectSingleNode("peoplelist").ChildNodes;
         foreach (XmlElement peopleElm in peopleListElm) {
             PeopleInfo info = new PeopleInfo();
             info.Open(peopleElm);
