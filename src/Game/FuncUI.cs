@@ -68,8 +68,7 @@ namespace GameUI
         public void UpdateMoney()
         {
             // Text 46 is the shared two-slot "label: value" format used across the top bar.
-            int moneystrindex = 46;
-            string infoStr = LgManager.GetLgById(moneystrindex);
+            string infoStr = LgManager.GetLgById(46);
             string monstr = string.Format(infoStr ,LgManager.GetLgById(19),Game.GameDataManager.GetHotelMoneyStr());
             string monstr2 = LgManager.GetMoneyStr2(Game.GameDataManager.HotelMoney);
             // The second money form is appended in brackets only when it is non-empty; an empty
@@ -242,9 +241,7 @@ namespace GameUI
             Game.TurnBased.IsPause = true;
             Game.Instance.UpdateInitPauseState();
 
-            string text = Game.GameDataManager.HotleName;
-            string showText = text;
-            Game.Instance.InputUI.Show(showText);
+            Game.Instance.InputUI.Show(Game.GameDataManager.HotleName);
             // The assignment must come after Show, because Show(string) clears clickEvent.
             Game.Instance.InputUI.clickEvent = EditNameClick;
         }
@@ -277,8 +274,7 @@ namespace GameUI
         {
             if (type == 0)
             { 
-                PalyAdsInfo palyAdsInfo ;
-                palyAdsInfo = new PalyAdsInfo();
+                PalyAdsInfo palyAdsInfo = new PalyAdsInfo();
                 palyAdsInfo.palyAdsCallBack = PlayAdsCallBack;
                 AdsManager.Instance.PlayAds(palyAdsInfo);
                 return 1;
@@ -448,7 +444,6 @@ namespace GameUI
             // Reward = current money times a random fraction between 1/20 and 1/10, clamped to
             // 30000..800000. Example: 1,000,000 at 0.08 gives 80000; 100,000 at 0.05 gives 5000,
             // raised to 30000.
-            int hotelLvl = Game.GameDataManager.HotelLvl;
             int minMoney = 30000;
             int maxMoney = 800000;
             int minRadio = 20;
@@ -458,8 +453,7 @@ namespace GameUI
             long curholemoney = Game.GameDataManager.HotelMoney;
             float minRadio2 = 1f / minRadio;
             float maxRadio2 = 1f / maxRadio;
-            float r = 0;
-            r = Random.Range(minRadio2,maxRadio2);
+            float r = Random.Range(minRadio2,maxRadio2);
             // The cast truncates toward zero; the product comes from a long and is clamped right
             // after.
             tempMoney = (int)(curholemoney * r);
@@ -481,8 +475,7 @@ namespace GameUI
         {
             if (type == 0)
             { 
-                PalyAdsInfo palyAdsInfo ;
-                palyAdsInfo = new PalyAdsInfo();
+                PalyAdsInfo palyAdsInfo = new PalyAdsInfo();
                 palyAdsInfo.palyAdsCallBack = ZhanzhuPlayAdsCallBack;
                 AdsManager.Instance.PlayAds(palyAdsInfo);
                 return 1;

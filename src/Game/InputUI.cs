@@ -19,16 +19,16 @@ namespace GameUI
         private string oldStr = null;
         public void Init()
         {
-            Transform plane = transform.Find("plane").transform;
+            Transform plane = transform.Find("plane");
 
             titleText = plane.Find("title").GetComponent<Text>();
 
-            Transform inputnode = plane.Find("inputNode").transform;
+            Transform inputnode = plane.Find("inputNode");
 
             contextText = inputnode.Find("des").GetComponent<Text>();
             inputfield = inputnode.Find("InputField").GetComponent<InputField>();
             
-            Transform btnlistnode = plane.Find("btnlist").transform;
+            Transform btnlistnode = plane.Find("btnlist");
             Text oktext = btnlistnode.Find("0").Find("Text").GetComponent<Text>();
             oktext.text = LgManager.GetLgById(34);
 
