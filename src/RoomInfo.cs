@@ -39,7 +39,7 @@ public class RoomInfo : CellDataInfo
     }
 
     /// <summary>
-    /// Rooms a night's upkeep costs: a fifth of the price, taken or not.
+    /// A day's upkeep of the rooms: a fifth of each room's price, taken or not.
     /// </summary>
     public int GetDayPay()
     {
